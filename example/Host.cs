@@ -10,7 +10,7 @@ public class Host
 {
     StringWriter output = new StringWriter();
     Transform view;
-    string screen = "";
+    public string screen = "";
 
     public Host()
     {
