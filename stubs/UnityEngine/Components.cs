@@ -36,7 +36,7 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text;
-        public Color color = Color.white;
+        public Color color;
     }
 
     public class AudioSource : Behaviour
