@@ -362,9 +362,9 @@ public class GameTests
     }
 
     [Fact]
-    public void JudgesCanBePickedOnlyAfterTheVerdictAndAWrongOneEndsInDeath()
+    public void PickingAWrongJudgeEndsInDeath()
     {
-        var verdict = GoodVerdict();
+        GoodVerdict();
         int wrong = (GlobalScript.Globals.randJudge + 1) % 4;
         Assert.Contains("wrong judge", Run("click Judge" + (wrong + 1)));
         Run("press Space");
