@@ -35,7 +35,7 @@ public class StagingInterfaceHandler : MonoBehaviour
 		Cursor.visible = true;
 		Cursor.lockState = CursorLockMode.None;
 		activator = SI;
-		SI.activeStation = this;
+		SI.activeInterface = this;
 		StationName.text = activator.stationName;
 		selectedStyle = -1;
 		ClearTasks ();

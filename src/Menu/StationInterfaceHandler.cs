@@ -19,7 +19,7 @@ public class StationInterfaceHandler : MonoBehaviour
 		Cursor.visible = true;
 		Cursor.lockState = CursorLockMode.None;
 		activator = SI;
-		SI.activeStation = this;
+		SI.activeInterface = this;
 		StationName.text = activator.stationName;
 		if (GlobalScript.Globals.heldFood == null) {
 			HeldFood.text = "Nothing!";

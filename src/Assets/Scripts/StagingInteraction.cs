@@ -4,7 +4,7 @@ using System;
 public class StagingInteraction : StationInteraction {
 
     [NonSerialized]
-    public StagingInterfaceHandler activeStation;
+    public StagingInterfaceHandler activeInterface;
 
     // Use this for initialization
     void Start () {

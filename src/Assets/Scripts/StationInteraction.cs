@@ -19,7 +19,7 @@ public class StationInteraction : MonoBehaviour {
     [NonSerialized]
     public int actionIndex = -1;
     [NonSerialized]
-    public StationInterfaceHandler activeStation;
+    public StationInterfaceHandler activeInterface;
     private bool correctKey = false;
     private bool receivedInput = false;
 
@@ -44,8 +44,8 @@ public class StationInteraction : MonoBehaviour {
                 {
                     foodTimer -= cookInterval;
                     actionIndex = UnityEngine.Random.Range(0, 4);
-                    activeStation.buttonImage.sprite = activeStation.images[actionIndex];
-                    activeStation.buttonImage.gameObject.SetActive(true);
+                    activeInterface.buttonImage.sprite = activeInterface.images[actionIndex];
+                    activeInterface.buttonImage.gameObject.SetActive(true);
                     delayTimer = 0.0f;
                 }
 
@@ -179,7 +179,7 @@ public class StationInteraction : MonoBehaviour {
 
         correctKey = false;
         receivedInput = true;
-        activeStation.buttonImage.gameObject.SetActive(false);
+        activeInterface.buttonImage.gameObject.SetActive(false);
 
         if (key == 1 && actionIndex == 0)
         {
